@@ -45,15 +45,14 @@ public abstract class GameTest : IDisposable
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
-	/// <summary>Boots, then loads a mission scene with the mission set and its first frame run.</summary>
+	/// <summary>Boots, then loads a mission scene with the mission set, until its zombies have started.</summary>
 	protected static void Mission(int scene, int mission, bool kill)
 	{
 		Boot();
 		LevelManager.missionInt = mission;
 		LevelManager.isKillMission = kill;
 		Application.LoadLevel(scene);
-		Engine.Frame();
-		Engine.Frame();
+		Do("wait 0.1");
 	}
 
 	protected static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
