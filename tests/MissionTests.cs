@@ -181,4 +181,124 @@ public class MissionTests : GameTest
 		Assert.Equal("17|", Text("Clip"));
 		Assert.True(Find("Gun").GetComponent<Renderer>().enabled);
 	}
+
+	[Fact]
+	public void ZombiesChaseAttackFlinchDieAndRiseAgainAwayFromThePlayer()
+	{
+		Mission(2, 1, false);
+		EnemyBehavior zombie = OneZombie(new Vector3(0, 0, 8));
+		Do("wait 1");
+		Assert.InRange(zombie.transform.position.z, 0, 7.9f);
+		Assert.Equal(1f, Get<Slider>("Shield").value);
+		Do("wait 8");
+		Assert.True(Get<Slider>("Shield").value < 1);
+		Assert.Contains(zombie.GetComponentInChildren<Zombie_Textures>().renderer.material.mainTexture, zombie.GetComponentInChildren<Zombie_Textures>().skins);
+		zombie.gotShot(1);
+		Assert.True(zombie.animation.IsPlaying("hit"));
+		zombie.gotShot(100);
+		Assert.Equal(("Kills: 1", 9, 9), (Text("Kills"), zombie.gameObject.layer, zombie.head.layer));
+		Assert.True(zombie.animation.IsPlaying("die"));
+		Do("wait 1.1");
+		Assert.False(zombie.isDead());
+		Assert.Equal((8, 10, zombie.hitPoints), (zombie.gameObject.layer, zombie.head.layer, zombie.hitPointsRemaining));
+		Assert.InRange(zombie.transform.position.z, 20, 35);
+	}
+
+	[Fact]
+	public void AZombieComingCloseGrowlsNowAndThen()
+	{
+		Mission(2, 1, false);
+		EnemyBehavior zombie = OneZombie(new Vector3(0, 0, 30));
+		for (int i = 0; i < 10; i++)
+		{
+			zombie.transform.position = new Vector3(0, 0, 30);
+			Engine.Frame();
+			zombie.transform.position = new Vector3(0, 0, 4);
+			Engine.Frame();
+		}
+		int growls = output.ToString().Split('\n').Count(l => l.StartsWith("[sound] zombie growl") || l.StartsWith("[sound] zombie moan"));
+		Assert.InRange(growls, 1, 9);
+	}
+
+	[Fact]
+	public void TheShieldTakesDamageBeforeHealthAndDeathFailsTheMission()
+	{
+		Mission(3, 1, false);
+		NoZombies();
+		var box = GameObject.FindWithTag("box").GetComponent<RedHitBox>();
+		box.Flash(4);
+		Assert.Equal((0.6f, 1f), (Get<Slider>("Shield").value, Get<Slider>("Health").value));
+		box.Flash(8);
+		Assert.Equal((0f, 0.8f), (Get<Slider>("Shield").value, Get<Slider>("Health").value));
+		box.Flash(5);
+		Assert.Null(Find("LifeWarning"));
+		box.Flash(1);
+		Assert.NotNull(Find("LifeWarning"));
+		Ammo.healthpacks = 1;
+		Do("click Heal");
+		Assert.Equal((1f, "0"), (Get<Slider>("Health").value, Text("HealthPackCount")));
+		Assert.Null(Find("LifeWarning"));
+		Do("click Heal");
+		Assert.Equal(0, Ammo.healthpacks);
+		box.Flash(10);
+		Do("wait 0.1");
+		Assert.Equal((4, "Mission Failed!"), (Application.loadedLevel, Text("Status")));
+	}
+
+	[Fact]
+	public void ASwipeOnTheLeftHalfTurnsTheCameraWithinItsLimits()
+	{
+		Mission(5, 1, false);
+		Transform camera = Camera.main.transform;
+		Do("swipe 100 -48");
+		Assert.Equal(10f, camera.localEulerAngles.x, 3);
+		Assert.Equal(12.5f, camera.localEulerAngles.y, 3);
+		Do("swipe 190 480");
+		Do("swipe 190 0");
+		Assert.Equal(310f, camera.localEulerAngles.x, 3);
+		Assert.Equal(50f, camera.localEulerAngles.y, 3);
+		Engine.Touch(new Touch { position = new Vector2(600, 240), phase = TouchPhase.Began });
+		Engine.Touch(new Touch { position = new Vector2(300, 240), phase = TouchPhase.Moved });
+		Do("wait 0.1");
+		Assert.Equal(50f, camera.localEulerAngles.y, 3);
+		Do("click Pause");
+		Do("swipe -100 0");
+		Assert.Equal(50f, camera.localEulerAngles.y, 3);
+	}
+
+	[Fact]
+	public void CityCombinesItsSceneryOneMeshPerMaterialAndOfficeIntoOneMesh()
+	{
+		Mission(3, 1, false);
+		var combined = Find("Scenery").transform.GetComponentsInChildren<MeshFilter>().Where(f => f.name == "Combined mesh").ToList();
+		Assert.Equal(2, combined.Count);
+		Assert.All(combined, f => Assert.Equal(12, f.mesh.vertices.Length));
+		Assert.Equal(new[] { "brick", "glass" }, combined.Select(f => f.renderer.sharedMaterial.name).OrderBy(n => n));
+		Assert.Contains(new Vector3(-30.5f, 4.5f, 60), combined.SelectMany(f => f.mesh.vertices));
+		Assert.False(Find("Building0").GetComponent<Renderer>().enabled);
+
+		Application.LoadLevel(5);
+		Do("wait 0.1");
+		Assert.Equal(16, Find("Office").GetComponent<MeshFilter>().mesh.vertices.Length);
+		Assert.Null(Find("Desk0"));
+	}
+
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(9, true)]
+	public void FastWalkersComeOnlyFromMissionEightAndRiseWithHalfTheirHitPoints(int mission, bool fastOnes)
+	{
+		Mission(2, mission, false);
+		int fast = 0;
+		for (int i = 0; i < 20; i++)
+			foreach (EnemyBehavior z in Zombies)
+			{
+				z.rise();
+				Assert.Equal(z.walkSpeeds[Array.IndexOf(z.walkAnimations, z.walkAnimation)], z.speed);
+				Assert.Equal(z.speed > 2 ? z.hitPoints / 2 : z.hitPoints, z.hitPointsRemaining);
+				if (z.speed > 2) fast++;
+			}
+		Assert.Equal(3 + mission, Zombies[0].hitPoints);
+		Assert.Equal(fastOnes, fast > 0);
+	}
 }
