@@ -69,8 +69,8 @@ public class CalibrateAccel : MonoBehaviour {
         AmmoManager.ammo_manager.Save();
         LevelManager.isKillMission = isKill;
         SetMissionNumber();
-        // Build-settings scene index; must match the build order (City 2, Woods 1, Office 4).
-        Application.LoadLevel(2);
+        // Build-settings scene index; must match the build order (City 3, Woods 2, Office 5).
+        Application.LoadLevel(3);
     }
 
     public void Woods(bool isKill)
@@ -78,7 +78,7 @@ public class CalibrateAccel : MonoBehaviour {
         AmmoManager.ammo_manager.Save();
         LevelManager.isKillMission = isKill;
         SetMissionNumber();
-        Application.LoadLevel(1);
+        Application.LoadLevel(2);
     }
 
     public void Office(bool isKill)
@@ -86,7 +86,7 @@ public class CalibrateAccel : MonoBehaviour {
         AmmoManager.ammo_manager.Save();
         LevelManager.isKillMission = isKill;
         SetMissionNumber();
-        Application.LoadLevel(4);
+        Application.LoadLevel(5);
     }
 
     public void SetMissionNumber()

@@ -20,6 +20,8 @@ public static class Scenes
 		Engine.Register(4, ScoresScene);
 		Engine.Register(5, () => MissionScene(OfficeGeometry));
 		Engine.Register(6, () => MissionScene(null));
+		Engine.Register(7, CalibrationScene);
+		Engine.Register(8, LodScene);
 	}
 
 	// ---- helpers ----
@@ -390,5 +392,53 @@ public static class Scenes
 		office.AddComponent<Office>();
 		for (int i = 0; i < 4; i++)
 			Shape("Desk" + i, office, Art<Material>("desk"), new Vector3(-9 + 6 * i, 0.5f, 15));
+	}
+
+	// ---- 7: Calibration ----
+
+	static void CalibrationScene()
+	{
+		Managers();
+		var root = Obj("Calibration");
+		var calibrate = root.AddComponent<CalibrateAccel>();
+		calibrate.missionNumberField = Add<InputField>("MissionNumber", root);
+		calibrate.totalKillsText = Label("TotalKills", root);
+		calibrate.totalHeadshotsText = Label("TotalHeadshots", root);
+		calibrate.lastLevelCompletedText = Label("LastLevel", root);
+		Toggle Weapon(string name, UnityAction<bool> set)
+		{
+			var toggle = Add<Toggle>(name, root);
+			toggle.onValueChanged.AddListener(set);
+			return toggle;
+		}
+		calibrate.ak47Toggle = Weapon("Ak47", calibrate.setHasAk47);
+		calibrate.mac11Toggle = Weapon("Mac11", calibrate.setHasMac11);
+		calibrate.type95Toggle = Weapon("Type95", calibrate.setHasType95);
+		calibrate.mp5Toggle = Weapon("Mp5", calibrate.setHasMp5);
+		calibrate.sawToggle = Weapon("Saw", calibrate.setHasSaw);
+		calibrate.p90Toggle = Weapon("P90", calibrate.setHasP90);
+		Btn("CityKill", root, () => calibrate.City(true));
+		Btn("CitySurvive", root, () => calibrate.City(false));
+		Btn("WoodsKill", root, () => calibrate.Woods(true));
+		Btn("WoodsSurvive", root, () => calibrate.Woods(false));
+		Btn("OfficeKill", root, () => calibrate.Office(true));
+		Btn("OfficeSurvive", root, () => calibrate.Office(false));
+	}
+
+	// ---- 8: LOD sample ----
+
+	static void LodScene()
+	{
+		var camera = Obj("Main Camera", tag: "MainCamera");
+		camera.AddComponent<Camera>();
+		for (int i = 0; i < 2; i++)
+		{
+			var go = Shape("LOD object " + (i + 1), null, Art<Material>("lod sample"), new Vector3(4 * i - 2, 0, 30 + 10 * i));
+			go.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, -5);
+			var info = go.AddComponent<SimpleLODShowInfo>();
+			info.lodSwitcher = go.AddComponent<LODSwitcher>();
+			go.AddComponent<SimpleLODTredMill>();
+		}
+		Obj("Screenshots").AddComponent<Screenshots>().levelName = "LOD";
 	}
 }
