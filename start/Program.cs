@@ -29,6 +29,7 @@ public static class Program
 	/// <summary>Carries out one command and returns the screen after it.</summary>
 	public static string Do(string line)
 	{
+		int loads = Engine.loads;
 		string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		string arg = words.Length > 1 ? words[1] : "";
 		GameObject target = Engine.Objects.FirstOrDefault(o => o.name == arg && o.activeInHierarchy);
@@ -63,6 +64,8 @@ public static class Program
 			default:
 				return "unknown command: " + words[0] + "\n" + Screen();
 		}
+		// a scene loaded at the end of the last frame shows once its scripts have started
+		if (Engine.loads != loads) Engine.Frame();
 		return Screen();
 	}
 

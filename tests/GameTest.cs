@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Console.SetOut(console);
+		Directory.Delete(Application.persistentDataPath, true);
 	}
 
 	protected static string Do(string command) => Program.Do(command);

@@ -19,6 +19,8 @@ namespace UnityEngine
 		internal static int pendingLoad = -1, frame;
 		static bool building;
 
+		/// <summary>How many scenes have been loaded.</summary>
+		public static int loads;
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool quitRequested;
 		/// <summary>The GUI labels drawn in the last frame.</summary>
@@ -32,6 +34,7 @@ namespace UnityEngine
 		public static void Load(int buildIndex)
 		{
 			pendingLoad = -1;
+			loads++;
 			Unload(false);
 			int before = objects.Count;
 			building = true;
