@@ -22,7 +22,11 @@ public static class Program
 		{
 			if (line.Trim().Length == 0) continue;
 			Console.WriteLine("> " + line.Trim());
-			Console.WriteLine(Do(line));
+			try { Console.WriteLine(Do(line)); }
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("bad command: " + e.Message);
+			}
 		}
 	}
 

@@ -53,7 +53,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -72,7 +71,6 @@ namespace UnityEngine
 
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-		public GameObject gameObject => this;
 		public Renderer renderer => GetComponent<Renderer>();
 
 		public void SetActive(bool value)
@@ -135,8 +133,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		internal IEnumerable<Transform> Tree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Tree()));
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public Transform root => parentT is null ? this : parentT.root;
 
 		public Transform parent { get => parentT; set => SetParent(value); }
@@ -173,8 +169,6 @@ namespace UnityEngine
 			set => localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position, Vector3.up);
@@ -210,14 +204,12 @@ namespace UnityEngine
 			Engine.Step(this, r);
 			return new Coroutine();
 		}
-		public void StopAllCoroutines() => routines.Clear();
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			invokes.Add(new Routine { name = methodName, wake = Time.time + time, rate = repeatRate });
 		public bool IsInvoking(string methodName) => invokes.Any(i => i.name == methodName);
 		public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.name == methodName);
-		public void CancelInvoke() => invokes.Clear();
 	}
 
 	public class Coroutine { }

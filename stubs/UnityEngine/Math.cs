@@ -83,12 +83,10 @@ namespace UnityEngine
 	{
 		internal N.Matrix4x4 m;
 		internal Matrix4x4(N.Matrix4x4 m) { this.m = m; }
-		public static Matrix4x4 identity => new Matrix4x4(N.Matrix4x4.Identity);
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion rot, Vector3 scale) =>
 			new Matrix4x4(N.Matrix4x4.CreateScale(scale.N) * N.Matrix4x4.CreateFromQuaternion(rot.q) * N.Matrix4x4.CreateTranslation(pos.N));
 		public Matrix4x4 inverse { get { N.Matrix4x4.Invert(m, out var i); return new Matrix4x4(i); } }
 		public Vector3 MultiplyPoint(Vector3 p) => new Vector3(N.Vector3.Transform(p.N, m));
-		public Vector3 MultiplyVector(Vector3 v) => new Vector3(N.Vector3.TransformNormal(v.N, m));
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4(b.m * a.m);
 	}
 

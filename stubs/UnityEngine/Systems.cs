@@ -98,12 +98,11 @@ namespace UnityEngine
 		public static void SetString(string key, string value) => Set(key, value);
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -303,7 +302,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying => playing != null;
 		public bool IsPlaying(string name) => playing?.name == name;
 
 		public bool Play() => clip != null && Play(clips.FirstOrDefault(p => p.Value == clip).Key ?? AddDefault());
