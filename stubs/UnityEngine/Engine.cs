@@ -88,16 +88,13 @@ namespace UnityEngine
 		public static void Key(KeyCode key) => Input.pendingKeys.Add(key);
 		public static void Touch(Touch touch) => Input.pendingTouches.Enqueue(touch);
 
-		public static void PointerDown(GameObject go)
-		{
-			foreach (var trigger in go.components.OfType<UnityEngine.EventSystems.EventTrigger>())
-				Guard(() => trigger.pointerDown.Invoke(new UnityEngine.EventSystems.BaseEventData()), "pointer down");
-		}
+		public static void PointerDown(GameObject go) => Pointer(go, t => t.pointerDown, "pointer down");
+		public static void PointerUp(GameObject go) => Pointer(go, t => t.pointerUp, "pointer up");
 
-		public static void PointerUp(GameObject go)
+		static void Pointer(GameObject go, Func<EventSystems.EventTrigger, Events.UnityEvent<EventSystems.BaseEventData>> pick, string where)
 		{
-			foreach (var trigger in go.components.OfType<UnityEngine.EventSystems.EventTrigger>())
-				Guard(() => trigger.pointerUp.Invoke(new UnityEngine.EventSystems.BaseEventData()), "pointer up");
+			foreach (var trigger in go.components.OfType<EventSystems.EventTrigger>())
+				Guard(() => pick(trigger).Invoke(new EventSystems.BaseEventData()), where);
 		}
 
 		/// <summary>Runs frames for that much unscaled time.</summary>
