@@ -127,13 +127,13 @@ public static class Scenes
 		var store = root.AddComponent<StoreManager>();
 		var daily = root.AddComponent<DailyReward>();
 		store.cashText = Label("Cash", root);
+		store.healthpacksText = menu.healthpacksText = Label("HealthPacks", root);
+		store.grenadesText = menu.grenadesText = Label("Grenades", root);
 
 		menu.menuPanel = Obj("MenuPanel", root);
 		Btn("Play", menu.menuPanel, menu.Play);
 		Btn("Store", menu.menuPanel, menu.Store);
 		Btn("Guns", menu.menuPanel, menu.Guns);
-		menu.healthpacksText = Label("HealthPacks", menu.menuPanel);
-		menu.grenadesText = Label("Grenades", menu.menuPanel);
 		Btn("BuyHealthPack", menu.menuPanel, menu.BuyHealthPack);
 		Btn("Back", menu.menuPanel, menu.Back);
 
@@ -150,8 +150,6 @@ public static class Scenes
 		Btn("Cash50k", menu.storePanel, store.fifty_k);
 		Btn("Cash250k", menu.storePanel, store.quarter_million);
 		Btn("Cash1M", menu.storePanel, store.million);
-		store.grenadesText = Label("StoreGrenades", menu.storePanel);
-		store.healthpacksText = Label("StoreHealthPacks", menu.storePanel);
 		Btn("Grenades1", menu.storePanel, () => store.PurchaseGrenades(1));
 		Btn("Grenades5", menu.storePanel, () => store.PurchaseGrenades(5));
 		Btn("HealthPacks1", menu.storePanel, () => store.PurchaseHealthpacks(1));
