@@ -91,9 +91,9 @@ public class CalibrateAccel : MonoBehaviour {
 
     public void SetMissionNumber()
     {
-        // int.Parse throws FormatException on empty or non-numeric text, so the scene never loads,
-        // though Save and isKillMission already ran.
-        int num = int.Parse(this.missionNumberField.text);
-        LevelManager.missionInt = num;
+        // Empty or non-numeric text keeps the current mission number.
+        int num;
+        if (int.TryParse(this.missionNumberField.text, out num))
+            LevelManager.missionInt = num;
     }
 }

@@ -25,14 +25,14 @@ using System.Collections.Generic;
 	        MeshFilter[] filters = GetComponentsInChildren<MeshFilter>();
         foreach (MeshFilter filter in filters)
         {
-            if (filter.sharedMesh == null)
+            if (filter.sharedMesh == null || filter.renderer == null || filter.renderer.sharedMaterial == null)
                 continue;
 	
 	            CombineInstance ci = new CombineInstance();
             ci.mesh = filter.sharedMesh;
             ci.transform = myTransform * filter.transform.localToWorldMatrix;
             // Only the first shared material is used, so other submeshes are folded into that
-            // bucket; a renderer with a null material here throws KeyNotFoundException.
+            // bucket; filters without a renderer or first material were skipped above.
             combines[filter.renderer.sharedMaterial].Add(ci);
 	
 	            // Disable the child mesh render to "combine" the child meshes into a single rendered mesh

@@ -78,8 +78,8 @@ public class EnemyBehavior : MonoBehaviour {
 		//plays the death animation only once
 		animation[dieAnimation].wrapMode = WrapMode.Once;
 		
-		//sets hitpoints remaining = hitpoints
-		hitPointsRemaining = hitPoints;
+		//sets hitpoints remaining = hitpoints, halved for fast walkers as SetWalk does
+		hitPointsRemaining = speed > 2 ? hitPoints * .5f : hitPoints;
 	}
 	
 	// Called when the script becomes enabled

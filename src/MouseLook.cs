@@ -77,7 +77,7 @@ public class MouseLook : MonoBehaviour
 					{
 						// Swipe movement is divided by the screen size, so the same fraction of
 						// the screen turns the camera equally on any resolution.
-						movedBy = touch.position - lastPos;
+						movedBy = touch.position - currentPos;
 						lastPos = currentPos;
 						currentPos = touch.position;
 						

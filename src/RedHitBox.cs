@@ -59,6 +59,16 @@ public class RedHitBox : MonoBehaviour
                     shield = 0;
                     shieldBar.value = 0;
                     healthBar.value = health / 10f;
+
+                    if (health <= 0)
+                    {
+                        Application.LoadLevel(4);
+                    }
+
+                    if (health < 3)
+                    {
+                        lifeWarning.SetActive(true);
+                    }
                 }
             }
 

@@ -243,6 +243,12 @@ public class MissionTests : GameTest
 		box.Flash(10);
 		Do("wait 0.1");
 		Assert.Equal((4, "Mission Failed!"), (Application.loadedLevel, Text("Status")));
+
+		Mission(3, 1, false);
+		NoZombies();
+		GameObject.FindWithTag("box").GetComponent<RedHitBox>().Flash(20);
+		Do("wait 0.1");
+		Assert.Equal((4, "Mission Failed!"), (Application.loadedLevel, Text("Status")));
 	}
 
 	[Fact]
@@ -257,8 +263,8 @@ public class MissionTests : GameTest
 		Do("swipe 190 0");
 		Assert.Equal(310f, camera.localEulerAngles.x, 3);
 		Assert.Equal(50f, camera.localEulerAngles.y, 3);
-		Engine.Touch(new Touch { position = new Vector2(600, 240), phase = TouchPhase.Began });
-		Engine.Touch(new Touch { position = new Vector2(300, 240), phase = TouchPhase.Moved });
+		Engine.Touch(new Touch { position = new Vector2(300, 240), phase = TouchPhase.Began });
+		Engine.Touch(new Touch { position = new Vector2(390, 240), phase = TouchPhase.Moved });
 		Do("wait 0.1");
 		Assert.Equal(50f, camera.localEulerAngles.y, 3);
 		Do("click Pause");
@@ -289,7 +295,8 @@ public class MissionTests : GameTest
 	public void FastWalkersComeOnlyFromMissionEightAndRiseWithHalfTheirHitPoints(int mission, bool fastOnes)
 	{
 		Mission(2, mission, false);
-		int fast = 0;
+		int fast = Zombies.Count(z => z.speed > 2);
+		Assert.All(Zombies, z => Assert.Equal(z.speed > 2 ? z.hitPoints / 2 : z.hitPoints, z.hitPointsRemaining));
 		for (int i = 0; i < 20; i++)
 			foreach (EnemyBehavior z in Zombies)
 			{

@@ -22,8 +22,10 @@ public class SampleTests : GameTest
 		Assert.Equal(("Total Kills: 42", true, false), (Text("TotalKills"), Get<Toggle>("Mp5").isOn, Get<Toggle>("Saw").isOn));
 		Do("click Saw");
 		Assert.True(Ammo.hasSaw);
+		LevelManager.missionInt = 2;
 		Do("click CityKill");
-		Assert.Equal(7, Application.loadedLevel);
+		Assert.Equal((3, 2, true), (Application.loadedLevel, LevelManager.missionInt, LevelManager.isKillMission));
+		Engine.Load(7);
 		Do("type MissionNumber 3");
 		Do("click CitySurvive");
 		Assert.Equal((3, 3, false), (Application.loadedLevel, LevelManager.missionInt, LevelManager.isKillMission));

@@ -56,9 +56,9 @@ namespace Soomla.Store
         {
             if (!StatManager.stat_manager.hideAds && adState.Equals("available")) 
             {
-                if (HZInterstitialAd.isAvailable("load") && Application.loadedLevel == 1 || Application.loadedLevel == 0)
+                if (HZInterstitialAd.isAvailable("load") && (Application.loadedLevel == 1 || Application.loadedLevel == 0))
                     HZInterstitialAd.show("load");
-                else if (HZInterstitialAd.isAvailable("gameover") && Application.loadedLevel == 1 || Application.loadedLevel == 4)
+                else if (HZInterstitialAd.isAvailable("gameover") && (Application.loadedLevel == 1 || Application.loadedLevel == 4))
                     HZInterstitialAd.show("gameover");
             }
 		};
