@@ -164,7 +164,7 @@ public class AmmoManager : MonoBehaviour {
 			
 			default:
 				Debug.Log("Some sort of problem");
-			break;;
+			break;
 		}
 	}
 	
@@ -250,9 +250,9 @@ public class AmmoManager : MonoBehaviour {
 			case 0:
 				// Moves only what the clip lacks. Example: clip 5 of 17 with 40 in reserve takes
 				// 12, leaving clip 17 and reserve 28.
-				if(glock_ammo > 17 - glockClip) {
-					glock_ammo -= (17 - glockClip);
-					glockClip = 17;
+				if(glock_ammo > GunConstants.GLOCK_CAP - glockClip) {
+					glock_ammo -= (GunConstants.GLOCK_CAP - glockClip);
+					glockClip = GunConstants.GLOCK_CAP;
 				} else {
 					// Reserve is not enough to fill the clip, so all of it goes in and reserve
 					// becomes zero.
@@ -262,9 +262,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 1:
-				if(ak47_ammo > 30 - ak47Clip) {
-					ak47_ammo -= (30 - ak47Clip);
-					ak47Clip = 30;
+				if(ak47_ammo > GunConstants.AK_CAP - ak47Clip) {
+					ak47_ammo -= (GunConstants.AK_CAP - ak47Clip);
+					ak47Clip = GunConstants.AK_CAP;
 				} else {
 					ak47Clip = ak47Clip + ak47_ammo;
 					ak47_ammo = 0;
@@ -272,9 +272,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 2:
-				if(mac11_ammo > 32 - mac11Clip) {
-					mac11_ammo -= (32 - mac11Clip);
-					mac11Clip = 32;
+				if(mac11_ammo > GunConstants.MAC11_CAP - mac11Clip) {
+					mac11_ammo -= (GunConstants.MAC11_CAP - mac11Clip);
+					mac11Clip = GunConstants.MAC11_CAP;
 				} else {
 					mac11Clip = mac11Clip + mac11_ammo;
 					mac11_ammo = 0;
@@ -282,9 +282,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 3:
-				if(type95_ammo > 40 - type95Clip) {
-					type95_ammo -= (40 - type95Clip);
-					type95Clip = 40;
+				if(type95_ammo > GunConstants.TYPE95_CAP - type95Clip) {
+					type95_ammo -= (GunConstants.TYPE95_CAP - type95Clip);
+					type95Clip = GunConstants.TYPE95_CAP;
 				} else {
 					type95Clip = type95Clip + type95_ammo;
 					type95_ammo = 0;
@@ -292,9 +292,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 4:
-				if(mp5_ammo > 30 - mp5Clip) {
-					mp5_ammo -= (30 - mp5Clip);
-					mp5Clip = 30;
+				if(mp5_ammo > GunConstants.MP5_CAP - mp5Clip) {
+					mp5_ammo -= (GunConstants.MP5_CAP - mp5Clip);
+					mp5Clip = GunConstants.MP5_CAP;
 				} else {
 					mp5Clip = mp5Clip + mp5_ammo;
 					mp5_ammo = 0;
@@ -302,10 +302,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 5:
-				// Capacities match the amounts PurchaseAmmo adds: 17, 30, 32, 40, 30, 100 and 50.
-				if(saw_ammo > 100 - sawClip) {
-					saw_ammo -= (100 - sawClip);
-					sawClip = 100;
+				if(saw_ammo > GunConstants.SAW_CAP - sawClip) {
+					saw_ammo -= (GunConstants.SAW_CAP - sawClip);
+					sawClip = GunConstants.SAW_CAP;
 				} else {
 					sawClip = sawClip + saw_ammo;
 					saw_ammo = 0;
@@ -313,9 +312,9 @@ public class AmmoManager : MonoBehaviour {
 			break;
 			
 			case 6:
-				if(p90_ammo > 50 - p90Clip) {
-					p90_ammo -= (50 - p90Clip);
-					p90Clip = 50;
+				if(p90_ammo > GunConstants.P90_CAP - p90Clip) {
+					p90_ammo -= (GunConstants.P90_CAP - p90Clip);
+					p90Clip = GunConstants.P90_CAP;
 				} else {
 					p90Clip = p90Clip + p90_ammo;
 					p90_ammo = 0;
@@ -354,31 +353,31 @@ public class AmmoManager : MonoBehaviour {
 		// Damage subtracted from EnemyBehavior hit points per shot; unknown guns deal none.
 		switch(gunNumber) {
 			case 0:
-				return 3;
+				return GunConstants.GLOCK_POWER;
 			break;
 			
 			case 1:
-				return 5;
+				return GunConstants.AK_POWER;
 			break;
 			
 			case 2:
-				return 2f;
+				return GunConstants.MAC11_POWER;
 			break;
 			
 			case 3:
-				return 6;
+				return GunConstants.TYPE95_POWER;
 			break;
 			
 			case 4:
-				return 3;
+				return GunConstants.MP5_POWER;
 				break;
 			
 			case 5:
-				return 10;
+				return GunConstants.SAW_POWER;
 			break;
 			
 			case 6:
-				return 6.5f;
+				return GunConstants.P90_POWER;
 			break;
 			
 			default:
@@ -392,31 +391,31 @@ public class AmmoManager : MonoBehaviour {
 		switch(gunNumber) {
 			case 0:
 				// Each purchase adds exactly one full clip of that weapon.
-				glock_ammo = glock_ammo + 17;
+				glock_ammo = glock_ammo + GunConstants.GLOCK_CAP;
 			break;
 			
 			case 1:
-				ak47_ammo = ak47_ammo + 30;
+				ak47_ammo = ak47_ammo + GunConstants.AK_CAP;
 			break;
 			
 			case 2:
-				mac11_ammo = mac11_ammo + 32;
+				mac11_ammo = mac11_ammo + GunConstants.MAC11_CAP;
 			break;
 			
 			case 3:
-				type95_ammo = type95_ammo + 40;
+				type95_ammo = type95_ammo + GunConstants.TYPE95_CAP;
 			break;
 			
 			case 4:
-				mp5_ammo = mp5_ammo + 30;
+				mp5_ammo = mp5_ammo + GunConstants.MP5_CAP;
 				break;
 				
 			case 5:
-				saw_ammo = saw_ammo + 100;
+				saw_ammo = saw_ammo + GunConstants.SAW_CAP;
 			break;
 			
 			case 6:
-				p90_ammo = p90_ammo + 50;
+				p90_ammo = p90_ammo + GunConstants.P90_CAP;
 			break;
 			
 			default:

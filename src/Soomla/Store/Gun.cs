@@ -276,8 +276,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
 
 
     /// <summary>
-    /// Shows only the selected model; this object's own renderer is gun 0. Cooldowns repeat the
-    /// GunConstants values and must be kept in step.
+    /// Shows only the selected model; this object's own renderer is gun 0.
     /// </summary>
     private void pickGun() {
         if (gunNumber == 0) {
@@ -297,7 +296,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = false;
             saw.SetActive(false);
             p90.SetActive(false);
-            coolDown = 0.12f;
+            coolDown = GunConstants.AK_COOLDOWN;
         } else if (gunNumber == 2) {
             renderer.enabled = false;
             mac_11.renderer.enabled = true;
@@ -306,7 +305,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = false;
             saw.SetActive(false);
             p90.SetActive(false);
-            coolDown = 0.06f;
+            coolDown = GunConstants.MAC11_COOLDOWN;
         } else if (gunNumber == 3) {
             renderer.enabled = false;
             mac_11.renderer.enabled = false;
@@ -315,7 +314,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = false;
             saw.SetActive(false);
             p90.SetActive(false);
-            coolDown = 0.1f;
+            coolDown = GunConstants.TYPE95_COOLDOWN;
         } else if (gunNumber == 4) {
             renderer.enabled = false;
             mac_11.renderer.enabled = false;
@@ -324,7 +323,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = true;
             saw.SetActive(false);
             p90.SetActive(false);
-            coolDown = 0.08f;
+            coolDown = GunConstants.MP5_COOLDOWN;
         }
         else if (gunNumber == 5)
         {
@@ -335,7 +334,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = false;
             saw.SetActive(true);
             p90.SetActive(false);
-            coolDown = 0.05f;
+            coolDown = GunConstants.SAW_COOLDOWN;
         }
         else if (gunNumber == 6)
         {
@@ -346,7 +345,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
             mp5.renderer.enabled = false;
             saw.SetActive(false);
             p90.SetActive(true);
-            coolDown = 0.067f;
+            coolDown = GunConstants.P90_COOLDOWN;
         }
         
     }
