@@ -13,7 +13,7 @@ namespace Soomla.Store
 		public Text healthpacksText;
 		public Text cashText;
 		public GameObject MoneyDialog;
-		TapjoyEvent diectPlayEvent;
+		TapjoyEvent directPlayEvent;
 		TapjoyEvent sampleEvent;
 		
 		// Use this for initialization
@@ -190,11 +190,11 @@ namespace Soomla.Store
 			
 			// When the video_unit content closes, a new preloaded event is sent so the next video
 			// is ready.
-			if (tapjoyEvent.GetName() == diectPlayEvent.GetName())
+			if (tapjoyEvent.GetName() == directPlayEvent.GetName())
 			{
-				diectPlayEvent = new TapjoyEvent("video_unit", this);
-				diectPlayEvent.EnablePreload(true);
-				diectPlayEvent.Send();
+				directPlayEvent = new TapjoyEvent("video_unit", this);
+				directPlayEvent.EnablePreload(true);
+				directPlayEvent.Send();
 			}
 		}
 		
