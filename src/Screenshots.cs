@@ -18,7 +18,7 @@ public class Screenshots : MonoBehaviour
         int i = 0;
         while(true)
         {
-            Application.CaptureScreenshot("Screenshots/" + levelName + "/" +  i + ".png".ToString());
+            Application.CaptureScreenshot("Screenshots/" + levelName + "/" +  i + ".png");
             i++;
             yield return new WaitForSeconds(.5f);
         }

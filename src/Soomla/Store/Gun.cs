@@ -192,7 +192,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
                     // next in line.
                     Transform Splatter = SplatterQueue.Dequeue();
                     Splatter.gameObject.SetActive(true);
-                    Splatter.position = new Vector3(hit.point.x, hit.point.y, hit.point.z);
+                    Splatter.position = hit.point;
                     SplatterQueue.Enqueue(Splatter);
                     LevelManager.RegisterShotLanded();
                 }
@@ -202,7 +202,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
                 Transform Dirt = DirtQueue.Dequeue();
                 Dirt.gameObject.SetActive(true);
                 // Dirt is raised one unit above the hit point.
-                Dirt.position = new Vector3(hit.point.x, hit.point.y + 1f, hit.point.z + 0f);
+                Dirt.position = new Vector3(hit.point.x, hit.point.y + 1f, hit.point.z);
                 DirtQueue.Enqueue(Dirt);
                 
             }
@@ -216,7 +216,7 @@ public class Gun : MonoBehaviour, IEventSystemHandler {
                     head.Headshot(AmmoManager.ammo_manager.GetPower(gunNumber));
                     Transform headshot = HeadshotQueue.Dequeue();
                     headshot.gameObject.SetActive(true);
-                    headshot.position = new Vector3(hit.point.x, hit.point.y, hit.point.z);
+                    headshot.position = hit.point;
                     HeadshotQueue.Enqueue(headshot);
                     LevelManager.RegisterHeadshot();
                     LevelManager.RegisterShotLanded();

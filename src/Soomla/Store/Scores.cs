@@ -56,14 +56,14 @@ namespace Soomla.Store
             //calc
             if (fired > 0)
             {
-                accuracy = (float)landed / (float)fired;
+                accuracy = (float)landed / fired;
             }
             else 
             {
                 accuracy = 0;
             }
             // Accuracy 0.73 gives a bonus of 73.
-            accuracyBonus = (int)Mathf.FloorToInt(100f * accuracy);
+            accuracyBonus = Mathf.FloorToInt(100f * accuracy);
             headshotBonus = 5 * heads;
             // Mission 4 with 10 headshots and 73 accuracy bonus gives 500 + 200 + 50 + 73 = 823.
             reward = 500 + (50 * LevelManager.missionInt) + headshotBonus + accuracyBonus;
