@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8 to 11, 15 and 16: the mission scenes as the menu loads them.</summary>
+/// <summary>The mission scenes as the menu loads them.</summary>
 public class MissionTests : GameTest
 {
 	static EnemyBehavior[] Zombies => GameObject.FindGameObjectsWithTag("enemy").Select(z => z.GetComponent<EnemyBehavior>()).ToArray();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 14, 17 and 18: the calibration screen and the LOD sample with its screenshots.</summary>
+/// <summary>The calibration screen and the LOD sample with its screenshots.</summary>
 public class SampleTests : GameTest
 {
 	[Fact]
