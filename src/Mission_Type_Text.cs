@@ -5,7 +5,7 @@ public class Mission_Type_Text : MonoBehaviour
 {
     
     /// <summary>
-    /// Shows the mission goal text when enabled.
+    /// Hides the mission goal text; OnEnable writes it each time it shows.
     /// </summary>
     public void KillText()
     {
