@@ -44,6 +44,7 @@ public static class Program
 			case "release":
 			case "type":
 				if (target == null) return "no active object " + arg + "\n" + Screen();
+				Engine.StartNew();
 				if (words[0] != "release") Engine.PointerDown(target);
 				if (words[0] == "click") Click(target);
 				if (words[0] == "type" && target.GetComponent<InputField>() is InputField field) field.text = words.Length > 2 ? words[2] : "";

@@ -142,6 +142,17 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void AShotRightAfterTheMenuLoadsAMissionKillsAZombieWhoseStartHasNotRun()
+	{
+		Boot();
+		Do("click Play");
+		Do("click Level1");
+		EnemyBehavior zombie = OneZombie(new Vector3(0, 0, 10));
+		Do("click Fire");
+		Assert.Equal((1, 1, 1, true), (LevelManager.shotsFired, LevelManager.shotsLanded, LevelManager.headshots, zombie.isDead()));
+	}
+
+	[Fact]
 	public void AnEmptyPistolClicksAndAmmoIsBoughtInTheMission()
 	{
 		Mission(2, 1, false);

@@ -111,10 +111,7 @@ namespace UnityEngine
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Input.NextFrame();
 
-			var live = Behaviours();
-			foreach (MonoBehaviour b in live)
-				if (!b.started && Alive(b)) { b.started = true; Call(b, "Start"); }
-			foreach (MonoBehaviour b in live)
+			foreach (MonoBehaviour b in StartNew())
 				if (Alive(b)) Call(b, "Update");
 			foreach (MonoBehaviour b in Behaviours())
 				foreach (Routine r in b.routines.ToList())
@@ -137,6 +134,15 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			foreach (Object o in queue) DestroyNow(o);
 			if (pendingLoad >= 0) Load(pendingLoad);
+		}
+
+		/// <summary>Start for the behaviours that have not started, as at a frame's top and before input; returns the live ones.</summary>
+		public static List<MonoBehaviour> StartNew()
+		{
+			var live = Behaviours();
+			foreach (MonoBehaviour b in live)
+				if (!b.started && Alive(b)) { b.started = true; Call(b, "Start"); }
+			return live;
 		}
 
 		static bool Alive(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
